@@ -18,7 +18,10 @@ record Theme(
     int Scale = 100,
     bool Clock = true,
     bool Logo = true,
-    bool Picture = true);
+    bool Picture = true)
+{
+    internal bool Blank => string.IsNullOrWhiteSpace(Name) || string.IsNullOrWhiteSpace(Title);
+}
 
 record Preferences(int Selected, Theme[] Profiles)
 {
@@ -46,7 +49,7 @@ record Preferences(int Selected, Theme[] Profiles)
                 || p.Hue is < 0 or >= 6
                 || p.Brightness is < 20 or > 100
                 || p.Scale is < 85 or > 120
-                || string.IsNullOrWhiteSpace(p.Name) || string.IsNullOrWhiteSpace(p.Title)))
+                || p.Blank))
             throw new InvalidDataException();
         return value;
     }
